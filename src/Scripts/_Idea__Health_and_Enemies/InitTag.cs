@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class InitTag : MonoBehaviour
+{
+    // Start is called once before the first execution of Update after the MonoBehaviour is created
+    void Start()
+    {
+        foreach (Transform i in transform)
+        {
+            i.tag = transform.tag;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

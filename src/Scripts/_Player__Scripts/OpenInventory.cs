@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OpenInventory : MonoBehaviour
+{
+    public Canvas inventory;
+    public Canvas startUI;
+    // Start is called once before the first execution of Update after the MonoBehaviour is created
+    void Start()
+    {
+        inventory.gameObject.SetActive(false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.GetButtonDown("Inventory")) {
+            inventory.gameObject.SetActive(!inventory.gameObject.activeSelf);
+        }
+
+        if (Input.GetButtonDown("Cancel") && startUI.gameObject.activeSelf) {
+            startUI.gameObject.SetActive(false);
+        }
+    }
+}
