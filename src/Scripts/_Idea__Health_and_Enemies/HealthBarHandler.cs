@@ -13,6 +13,11 @@ public class HealthBarHandler : MonoBehaviour
         healthSlider.value = obj.GetComponent<Health>().cHealth;
     }
 
+    void Update()
+    {
+        UpdateHealthBar(obj.GetComponent<Health>().cHealth);
+    }
+
     public void UpdateHealthBar(int health){
         healthSlider.value = health;
     }

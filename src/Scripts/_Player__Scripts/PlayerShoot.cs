@@ -71,7 +71,7 @@ public class PlayerShoot : MonoBehaviour
 
     void spawnBullet() {
         Rigidbody bullet;
-        bullet = Instantiate(bulletFab, spawn.localPosition, camera.rotation);
+        bullet = Instantiate(bulletFab, spawn.position, camera.rotation);
         bullet.AddForce(bullet.transform.forward * projSpeed, ForceMode.Impulse);
         Destroy(bullet.gameObject, 15);
         lastShotTime = Time.time;
