@@ -1,5 +1,4 @@
-// The start: does the Unity engine's part for the scripts in src/. It lays the scene out with the inspector's
-// fields set, then runs one frame of the stand-in for each line read and prints what the scene shows.
+// The start, doing the engine's part: lays the scene out, then runs and prints one frame for each line read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,15 +78,9 @@ public static class Example
     // One line: names held in this frame and Name=number axes, separated by commas.
     public static void Frame(string line)
     {
-        var held = new List<string>();
-        var axes = new Dictionary<string, float>();
-        foreach (var item in line.Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries))
-        {
-            var pair = item.Split('=');
-            if (pair.Length == 2) axes[pair[0].Trim()] = float.Parse(pair[1]);
-            else held.Add(item);
-        }
-        Input.Set(held, axes);
+        var items = line.Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
+        Input.Set(items.Where(i => !i.Contains('=')), items.Where(i => i.Contains('='))
+            .ToDictionary(i => i.Split('=')[0].Trim(), i => float.Parse(i.Split('=')[1])));
         Engine.Frame();
     }
 }

@@ -6,32 +6,21 @@ using System.Reflection;
 
 namespace UnityEngine;
 
-public static class Time
-{
-    public static float time;
-}
+public static class Time { public static float time; }
 
 public enum CursorLockMode { None, Locked }
 
-public static class Cursor
-{
-    public static CursorLockMode lockState;
-}
+public static class Cursor { public static CursorLockMode lockState; }
 
 public enum KeyCode { Space, LeftShift, Y }
 
-// Answers from what the start hands in for this frame; a Down is true only in the first frame held.
+// Answers from what the start hands in for this frame.
 public static class Input
 {
-    static HashSet<string> held = new HashSet<string>(), before = held;
-    static Dictionary<string, float> axes = new Dictionary<string, float>();
+    static HashSet<string> held = new(), before = held;
+    static Dictionary<string, float> axes = new();
 
-    public static void Set(IEnumerable<string> buttons, Dictionary<string, float> values)
-    {
-        before = held;
-        held = new HashSet<string>(buttons);
-        axes = values;
-    }
+    public static void Set(IEnumerable<string> buttons, Dictionary<string, float> values) => (before, held, axes) = (held, new(buttons), values);
 
     public static float GetAxis(string name) => axes.GetValueOrDefault(name);
     public static float GetAxisRaw(string name) => GetAxis(name);
@@ -46,11 +35,11 @@ public static class Engine
 {
     internal const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     const float step = 0.02f;
-    public static List<GameObject> objects = new List<GameObject>();
-    internal static List<(GameObject, float)> doomed = new List<(GameObject, float)>();
-    static List<(IEnumerator, float)> routines = new List<(IEnumerator, float)>();
-    static HashSet<Component> started = new HashSet<Component>();
-    static HashSet<(BoxCollider, BoxCollider)> contacts = new HashSet<(BoxCollider, BoxCollider)>();
+    public static List<GameObject> objects = new();
+    internal static List<(GameObject, float)> doomed = new();
+    static List<(IEnumerator, float)> routines = new();
+    static HashSet<Component> started = new();
+    static HashSet<(BoxCollider, BoxCollider)> contacts = new();
 
     public static void Reset()
     {
@@ -60,7 +49,7 @@ public static class Engine
         contacts.Clear();
         Time.time = 0;
         Cursor.lockState = CursorLockMode.None;
-        Input.Set(new string[0], new Dictionary<string, float>());
+        Input.Set(new string[0], new());
     }
 
     public static void Frame()
@@ -90,7 +79,6 @@ public static class Engine
         foreach (Transform child in g.transform) Remove(child.gameObject);
     }
 
-    // Messages are found by name, private or public; an inactive GameObject gets none.
     static void Send(Component c, string message, params object[] args)
     {
         if (c.gameObject.activeSelf) c.GetType().GetMethod(message, fields)?.Invoke(c, args);
@@ -98,7 +86,7 @@ public static class Engine
 
     static void Physics()
     {
-        var boxes = new List<BoxCollider>();
+        List<BoxCollider> boxes = new();
         foreach (var g in objects.Where(g => g.activeSelf))
         {
             var rb = g.GetComponent<Rigidbody>();
@@ -109,7 +97,7 @@ public static class Engine
             }
             if (g.GetComponent<BoxCollider>() is BoxCollider box) boxes.Add(box);
         }
-        var now = new HashSet<(BoxCollider, BoxCollider)>();
+        HashSet<(BoxCollider, BoxCollider)> now = new();
         for (int i = 0; i < boxes.Count; i++)
             for (int j = i + 1; j < boxes.Count; j++)
             {
@@ -119,8 +107,8 @@ public static class Engine
                 Land(b, a);
                 string message = contacts.Contains((a, b)) ? "OnCollisionStay" : "OnCollisionEnter";
                 now.Add((a, b));
-                foreach (var c in a.gameObject.components.ToList()) Send(c, message, new Collision { gameObject = b.gameObject });
-                foreach (var c in b.gameObject.components.ToList()) Send(c, message, new Collision { gameObject = a.gameObject });
+                foreach (var c in a.gameObject.components) Send(c, message, new Collision(b.gameObject));
+                foreach (var c in b.gameObject.components) Send(c, message, new Collision(a.gameObject));
             }
         contacts = now;
     }

@@ -5,12 +5,12 @@ namespace UnityEngine;
 
 public record struct Vector3(float x, float y, float z)
 {
-    public static Vector3 zero => new Vector3(0, 0, 0);
-    public static Vector3 up => new Vector3(0, 1, 0);
+    public static Vector3 zero => new(0, 0, 0);
+    public static Vector3 up => new(0, 1, 0);
 
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 
     public void Normalize()
     {
@@ -25,20 +25,20 @@ public record struct Vector3(float x, float y, float z)
 
 public record struct Quaternion(float x, float y, float z, float w)
 {
-    public static Quaternion identity => new Quaternion(0, 0, 0, 1);
+    public static Quaternion identity => new(0, 0, 0, 1);
 
-    // Degrees about z, then x, then y, as Unity turns them.
+    // Degrees about z, then x, then y.
     public static Quaternion Euler(float x, float y, float z) => Axis(y, 0, 1, 0) * Axis(x, 1, 0, 0) * Axis(z, 0, 0, 1);
 
     static Quaternion Axis(float degrees, float ax, float ay, float az)
     {
         float half = degrees * MathF.PI / 360, s = MathF.Sin(half);
-        return new Quaternion(ax * s, ay * s, az * s, MathF.Cos(half));
+        return new(ax * s, ay * s, az * s, MathF.Cos(half));
     }
 
-    internal Quaternion Inverse() => new Quaternion(-x, -y, -z, w);
+    internal Quaternion Inverse() => new(-x, -y, -z, w);
 
-    public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
+    public static Quaternion operator *(Quaternion a, Quaternion b) => new(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
         a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
         a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
@@ -64,6 +64,6 @@ public static class Mathf
 
 public static class Random
 {
-    static System.Random random = new System.Random();
+    static System.Random random = new();
     public static int Range(int min, int max) => random.Next(min, max);
 }

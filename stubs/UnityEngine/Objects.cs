@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the objects, components and transforms that the scripts in src/ use.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine;
 
@@ -10,10 +11,10 @@ public class Object
 
     public static void Destroy(Object obj, float t = 0) => Engine.doomed.Add((obj as GameObject, Time.time + t));
 
-    // Copies the GameObject with its children and components; references into the original point to the copy.
+    // Copies the GameObject with its children and components; references into it point into the copy.
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
     {
-        var map = new Dictionary<object, object>();
+        Dictionary<object, object> map = new();
         var copy = Copy(original as GameObject ?? (original as Component).gameObject, map);
         foreach (var c in map.Values)
             foreach (var f in c.GetType().GetFields(Engine.fields))
@@ -25,7 +26,7 @@ public class Object
 
     static GameObject Copy(GameObject g, Dictionary<object, object> map)
     {
-        var n = new GameObject(g.name) { tag = g.tag, activeSelf = g.activeSelf };
+        var n = new GameObject(g.name) { tag = g.tag };
         map[g] = n;
         map[g.transform] = n.transform;
         n.transform.localPosition = g.transform.localPosition;
@@ -48,7 +49,7 @@ public class GameObject : Object
     public string tag = "Untagged";
     public bool activeSelf = true;
     public Transform transform;
-    internal List<Component> components = new List<Component>();
+    internal List<Component> components = new();
 
     public GameObject(string name)
     {
@@ -60,12 +61,7 @@ public class GameObject : Object
     public void SetActive(bool value) => activeSelf = value;
     public bool CompareTag(string value) => tag == value;
 
-    public T GetComponent<T>()
-    {
-        foreach (var c in components)
-            if (c is T t) return t;
-        return default;
-    }
+    public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
     public T AddComponent<T>() where T : Component, new()
     {
@@ -88,7 +84,7 @@ public class Transform : Component, IEnumerable
     public Vector3 localPosition;
     public Quaternion localRotation = Quaternion.identity;
     public Transform parent;
-    List<Transform> children = new List<Transform>();
+    List<Transform> children = new();
 
     public Vector3 position
     {
@@ -131,23 +127,13 @@ public class Rigidbody : Component
     public float mass = 1;
     public bool useGravity = true;
 
-    public void AddForce(Vector3 force, ForceMode mode) => linearVelocity = linearVelocity + force * (1 / mass);
+    public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += force * (1 / mass);
 }
 
 public enum ForceMode { Impulse }
 
-public class BoxCollider : Component
-{
-    public Vector3 size;
-}
+public class BoxCollider : Component { public Vector3 size; }
 
-public class Collision
-{
-    public GameObject gameObject;
-}
+public record Collision(GameObject gameObject);
 
-public class WaitForSeconds
-{
-    internal float seconds;
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
-}
+public record WaitForSeconds(float seconds);

@@ -8,7 +8,4 @@ public class Slider : Behaviour
     public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
 }
 
-public class Image : Behaviour
-{
-    public Color color;
-}
+public class Image : Behaviour { public Color color; }
