@@ -33,7 +33,7 @@ public static class Input
 // The engine's part: the scene, and one frame of 0.02 s in Unity's order.
 public static class Engine
 {
-    internal const BindingFlags fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    internal const BindingFlags members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
     const float step = 0.02f;
     public static List<GameObject> objects = new();
     internal static List<(GameObject, float)> doomed = new();
@@ -47,6 +47,7 @@ public static class Engine
         doomed.Clear();
         routines.Clear();
         contacts.Clear();
+        started.Clear();
         Time.time = 0;
         Cursor.lockState = CursorLockMode.None;
         Input.Set(new string[0], new());
@@ -81,7 +82,7 @@ public static class Engine
 
     static void Send(Component c, string message, params object[] args)
     {
-        if (c.gameObject.activeSelf) c.GetType().GetMethod(message, fields)?.Invoke(c, args);
+        if (c.gameObject.activeSelf) c.GetType().GetMethod(message, members)?.Invoke(c, args);
     }
 
     static void Physics()

@@ -17,7 +17,7 @@ public class Object
         Dictionary<object, object> map = new();
         var copy = Copy(original as GameObject ?? (original as Component).gameObject, map);
         foreach (var c in map.Values)
-            foreach (var f in c.GetType().GetFields(Engine.fields))
+            foreach (var f in c.GetType().GetFields(Engine.members))
                 if (f.GetValue(c) is object v && map.TryGetValue(v, out var to)) f.SetValue(c, to);
         copy.transform.position = position;
         copy.transform.rotation = rotation;
