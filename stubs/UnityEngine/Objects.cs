@@ -124,10 +124,9 @@ public class Canvas : Behaviour { }
 public class Rigidbody : Component
 {
     public Vector3 linearVelocity;
-    public float mass = 1;
     public bool useGravity = true;
 
-    public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += force * (1 / mass);
+    public void AddForce(Vector3 force, ForceMode mode) => linearVelocity += force;
 }
 
 public enum ForceMode { Impulse }
