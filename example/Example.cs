@@ -1,6 +1,7 @@
 // The start, doing the engine's part: lays the scene out, then runs and prints one frame for each line read.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -80,7 +81,7 @@ public static class Example
     {
         var items = line.Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
         Input.Set(items.Where(i => !i.Contains('=')), items.Where(i => i.Contains('='))
-            .ToDictionary(i => i.Split('=')[0].Trim(), i => float.Parse(i.Split('=')[1])));
+            .ToDictionary(i => i.Split('=')[0].Trim(), i => float.Parse(i.Split('=')[1], CultureInfo.InvariantCulture)));
         Engine.Frame();
     }
 }

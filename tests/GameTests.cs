@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -23,8 +24,9 @@ public class GameTests
     [Fact]
     public void LookTurnsTiltsWithinClampsAndLocksCursor()
     {
-        Play("Mouse X=9", "");
-        Assert.Equal(1, cam.forward.x, 3);
+        CultureInfo.CurrentCulture = new("de-DE");
+        Play("Mouse X=4.5", "");
+        Assert.Equal(0.707, cam.forward.x, 3);
         Play("Mouse Y=100", "");
         Assert.Equal(0.906, cam.forward.y, 3);
         Play("Mouse Y=-100", "");
@@ -35,7 +37,7 @@ public class GameTests
     [Fact]
     public void MoveAlongViewSprintTwiceAsFastAndFallBack()
     {
-        Play("Mouse X=9");
+        Play("Mouse X=9,Mouse Y=-100");
         Play("Vertical=1", 100);
         var walk = Velocity;
         Assert.True(At.x > 3 && Math.Abs(At.z) < 0.01);
@@ -71,13 +73,15 @@ public class GameTests
         Assert.InRange(bullet.position.z - At.z, 0.8, 1);
         Assert.Equal(new Vector3(0, 0, 20), bullet.GetComponent<Rigidbody>().linearVelocity);
         Assert.Equal(Color.red, shoot.cdIndicator.color);
-        Play("", "", "");
+        Play("", "Fire1", "");
         Assert.Equal(Color.green, shoot.cdIndicator.color);
 
         Layout();
-        Play("Y", "", "Y", "Fire1");
-        Play("", 10);
-        Assert.Equal(3, With<Projectile>().Count());
+        Play("Y");
+        Play("Fire1", 5);
+        Play("Y");
+        Play("Fire1", 11);
+        Assert.Equal(5, With<Projectile>().Count());
         Play("Y");
         Assert.Equal(FireMode.Semi, shoot.fireMode);
     }

@@ -27,6 +27,7 @@ public class PlayerMove : MonoBehaviour
         float vert = Input.GetAxisRaw("Vertical");
 
         Vector3 moveDir = cameraTransform.right * horiz + cameraTransform.forward * vert;
+        moveDir.y = 0;
         moveDir.Normalize();
 
         Vector3 vel = moveDir * moveSpeed;

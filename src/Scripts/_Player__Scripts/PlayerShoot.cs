@@ -23,6 +23,7 @@ public class PlayerShoot : MonoBehaviour
     public float cd = 0.05f;
     public Image cdIndicator;
     private float lastShotTime;
+    private bool bursting;
     // Start is called once before the first execution of Update after the MonoBehaviour is created
     void Start()
     {
@@ -34,7 +35,7 @@ public class PlayerShoot : MonoBehaviour
     {
         switch(fireMode) {
             case FireMode.Semi:
-                if(Input.GetButtonDown("Fire1") && Time.time >= (lastShotTime + cd)/2) {
+                if(Input.GetButtonDown("Fire1") && Time.time >= lastShotTime + cd) {
                     spawnBullet();
                 }
                 if(Input.GetKeyDown(KeyCode.Y)) {
@@ -42,7 +43,7 @@ public class PlayerShoot : MonoBehaviour
                 }
                 break;
             case FireMode.Auto:
-                if(Input.GetButton("Fire1") && Time.time >= (lastShotTime + cd)/2) {
+                if(Input.GetButton("Fire1") && Time.time >= lastShotTime + cd) {
                     spawnBullet();
                 }
                 if(Input.GetKeyDown(KeyCode.Y)) {
@@ -50,7 +51,7 @@ public class PlayerShoot : MonoBehaviour
                 }
                 break;
             case FireMode.Burst:
-                if(Input.GetButton("Fire1") && Time.time >= (lastShotTime + cd)) {
+                if(Input.GetButton("Fire1") && !bursting && Time.time >= (lastShotTime + cd)) {
                     StartCoroutine(FireBurst());
                 }
                 if(Input.GetKeyDown(KeyCode.Y)) {
@@ -77,9 +78,11 @@ public class PlayerShoot : MonoBehaviour
         lastShotTime = Time.time;
     }
     IEnumerator FireBurst() {
+        bursting = true;
         for(int i = 0; i < burstCount; i++) {
             spawnBullet();
             yield return new WaitForSeconds(burstCooldown);
         }
+        bursting = false;
     }
 }
