@@ -3,7 +3,7 @@ using UnityEngine;
 public class DummyVirus : MonoBehaviour
 {
     Health health;
-    private const float compare = 0.1f;
+    private const float escapeRatio = 0.1f;
     private const int maxX = 5;
     private const int maxZ = 5;
     void Start()
@@ -14,11 +14,11 @@ public class DummyVirus : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (health.GetCHealth() <= health.GetMHealth() * compare)
+        if (health.GetCHealth() <= health.GetMHealth() * escapeRatio)
         {
             Vector3 randomPos = new Vector3(Random.Range(-maxX, maxX), 0, Random.Range(-maxZ, maxZ));
-            Vector3 newPostion = transform.position + randomPos;
-            Instantiate(gameObject, newPostion, Quaternion.identity);
+            Vector3 newPosition = transform.position + randomPos;
+            Instantiate(gameObject, newPosition, Quaternion.identity);
             Destroy(gameObject);
         }
     }
