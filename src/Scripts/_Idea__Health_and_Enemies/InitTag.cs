@@ -5,9 +5,9 @@ public class InitTag : MonoBehaviour
     // Start is called once before the first execution of Update after the MonoBehaviour is created
     void Start()
     {
-        foreach (Transform i in transform)
+        foreach (Transform child in transform)
         {
-            i.tag = transform.tag;
+            child.tag = transform.tag;
         }
     }
 
